@@ -58,7 +58,7 @@ public class GameScene : Scene
     public override void Initialize()
     {
         // Prevent the game from closing when pressing the escape key
-        ExitOnEscape = false;
+        Core.ExitOnEscape = false;
 
         Core.Input.Mouse.SetPosition((int)(Core.GraphicsDevice.PresentationParameters.BackBufferWidth * 0.5), (int)(Core.GraphicsDevice.PresentationParameters.BackBufferHeight * 0.5));
 

@@ -49,7 +49,7 @@ namespace Mueckenjagd.Scenes
         private Sprite cursor;
         private Vector2 cursorPos;
 
-        public TitleScene(bool ScoreListVisible)
+        public TitleScene(bool ScoreListVisible = false)
         {
             scoreListVisible = ScoreListVisible;
             cursorPos = Vector2.Zero;

@@ -1,0 +1,7 @@
+namespace WolfpackLibrary.Input;
+
+public enum MouseButton
+{
+    Left,
+    Right
+}
