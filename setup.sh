@@ -3,7 +3,7 @@
 # Safe to run again.
 set -euo pipefail
 [ "$(id -u)" = 0 ] && sudo= || sudo=sudo
-packages=(libsdl2-2.0-0 libopenal-dev libgl1-mesa-dri ffmpeg libfreeimage-dev fontconfig fonts-comic-neue xvfb xauth xdotool)
+packages=(libsdl2-2.0-0 libopenal-dev libgl1-mesa-dri ffmpeg libfreeimage-dev fontconfig fonts-comic-neue xvfb xauth xautomation)
 if ! dpkg -s "${packages[@]}" >/dev/null 2>&1; then
     $sudo apt-get update
     DEBIAN_FRONTEND=noninteractive $sudo apt-get install -y --no-install-recommends "${packages[@]}"

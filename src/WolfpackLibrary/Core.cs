@@ -12,7 +12,7 @@ namespace WolfpackLibrary;
 /// </summary>
 public class Core : Game
 {
-    private static Scene activeScene, nextScene;
+    private Scene activeScene, nextScene;
 
     public static Core Instance { get; private set; }
     public static new GraphicsDevice GraphicsDevice { get; private set; }
@@ -83,6 +83,6 @@ public class Core : Game
 
     public static void ChangeScene(Scene next)
     {
-        nextScene = next;
+        Instance.nextScene = next;
     }
 }
