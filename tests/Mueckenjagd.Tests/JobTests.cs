@@ -146,7 +146,7 @@ public class JobTests
             Moskitos.Moskito moskito = Hover(Field<Moskitos>(round, "moskitos"), new Vector2(100, 200), 2.5f);
             game.Click(100, 200);
             yield return 10;
-            Assert.False(moskito.active);
+            Assert.True(Killed(moskito));
             Assert.Equal(25, player.Points);
             Assert.InRange(player.KlatschePower, 97, 98);
             Assert.Contains(Field<BloodParticle>(round, "bloodParticle").blood, blood => blood.active);
@@ -156,6 +156,9 @@ public class JobTests
             Assert.Contains(Field<Moskitos>(round, "moskitos").moskitos, hatched => hatched.active);
         }
     }
+
+    /// <summary>A killed mosquito's slot may hatch a new one at once.</summary>
+    internal static bool Killed(Moskitos.Moskito moskito) => !moskito.active || moskito.birth;
 
     /// <summary>A flying mosquito at the given place, staying there until something kills it.</summary>
     internal static Moskitos.Moskito Hover(Moskitos moskitos, Vector2 position, float speed)
@@ -195,7 +198,7 @@ public class JobTests
             Moskitos.Moskito moskito = Hover(Field<Moskitos>(round, "moskitos"), new Vector2(185, 85), 2.5f);
             moskito.destination = cloud.position;
             yield return 60;
-            Assert.False(moskito.active);
+            Assert.True(Killed(moskito));
             Assert.Equal(25, player.Points);
         }
     }
