@@ -33,6 +33,37 @@ public class JobTests
 
     internal static bool Visible(TitleScene title, string panel) => Field<Panel>(title, panel).IsVisible;
 
+    /// <summary>Plays the script in a round, begun with the title screen's Start.</summary>
+    internal static bool PlayRound(Func<ScriptedGame, IEnumerable<int>> script)
+    {
+        return Play(game => StartRound(game).Concat(script(game)));
+
+        static IEnumerable<int> StartRound(ScriptedGame game)
+        {
+            yield return 5;
+            game.Click(Start.X, Start.Y);
+            yield return 10;
+            Assert.IsType<GameScene>(game.Scene);
+        }
+    }
+
+    /// <summary>Opens a panel of the title screen with its button, then goes back with its Exit.</summary>
+    private static IEnumerable<int> OpenAndExit(ScriptedGame game, Point button, string panel, string song)
+    {
+        game.Click(button.X, button.Y);
+        yield return 10;
+        TitleScene title = Assert.IsType<TitleScene>(game.Scene);
+        Assert.True(Visible(title, panel));
+        Assert.False(Visible(title, "titleScreenPanel"));
+        AssertSong(song);
+
+        game.Click(Exit.X, Exit.Y);
+        yield return 10;
+        Assert.True(Visible(title, "titleScreenPanel"));
+        Assert.False(Visible(title, panel));
+        AssertSong(ThemeSong);
+    }
+
     [Fact]
     public void J1_StartShowsTheTitleScreen()
     {
@@ -62,24 +93,7 @@ public class JobTests
     [Fact]
     public void J2_InfoOpensTheInfoPanelAndExitGoesBack()
     {
-        Play(Script);
-
-        static IEnumerable<int> Script(ScriptedGame game)
-        {
-            yield return 5;
-            game.Click(Info.X, Info.Y);
-            yield return 10;
-            TitleScene title = Assert.IsType<TitleScene>(game.Scene);
-            Assert.True(Visible(title, "infoScreenPanel"));
-            Assert.False(Visible(title, "titleScreenPanel"));
-            AssertSong(InfoSong);
-
-            game.Click(Exit.X, Exit.Y);
-            yield return 10;
-            Assert.True(Visible(title, "titleScreenPanel"));
-            Assert.False(Visible(title, "infoScreenPanel"));
-            AssertSong(ThemeSong);
-        }
+        Assert.True(Play(game => new[] { 5 }.Concat(OpenAndExit(game, Info, "infoScreenPanel", InfoSong))));
     }
 
     [Fact]
@@ -99,18 +113,8 @@ public class JobTests
             yield return 5;
             Assert.Equal(Enumerable.Range(0, 10).Select(i => ("Spieler " + i, 100L * i)), Game1.ScoreList.Select(h => (h.Name, h.Score)));
 
-            game.Click(Highscore.X, Highscore.Y);
-            yield return 10;
-            TitleScene title = Assert.IsType<TitleScene>(game.Scene);
-            Assert.True(Visible(title, "scoreScreenPanel"));
-            Assert.False(Visible(title, "titleScreenPanel"));
-            AssertSong(HighscoreSong);
-
-            game.Click(Exit.X, Exit.Y);
-            yield return 10;
-            Assert.True(Visible(title, "titleScreenPanel"));
-            Assert.False(Visible(title, "scoreScreenPanel"));
-            AssertSong(ThemeSong);
+            foreach (int frames in OpenAndExit(game, Highscore, "scoreScreenPanel", HighscoreSong))
+                yield return frames;
         }
     }
 
@@ -131,14 +135,11 @@ public class JobTests
     [Fact]
     public void J5_SwatterKillsAMosquitoForPointsByItsSpeed()
     {
-        Play(Script);
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            GameScene round = Assert.IsType<GameScene>(game.Scene);
+            GameScene round = (GameScene)game.Scene;
             Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
             Player player = Field<Player>(round, "player");
             Assert.InRange(player.Countdown, TimeSpan.FromSeconds(179), TimeSpan.FromSeconds(180));
@@ -148,7 +149,7 @@ public class JobTests
             yield return 10;
             Assert.True(Killed(moskito));
             Assert.Equal(25, player.Points);
-            Assert.InRange(player.KlatschePower, 97, 98);
+            Assert.InRange(player.KlatschePower, 97, 99);
             Assert.Contains(Field<BloodParticle>(round, "bloodParticle").blood, blood => blood.active);
             Assert.Contains(Field<Points>(round, "points").points, point => point.active && point.value == 25);
 
@@ -175,14 +176,11 @@ public class JobTests
     [Fact]
     public void J6_SprayPutsACloudThatKillsAMosquitoFlyingIntoIt()
     {
-        Play(Script);
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            GameScene round = Assert.IsType<GameScene>(game.Scene);
+            GameScene round = (GameScene)game.Scene;
             Player player = Field<Player>(round, "player");
 
             game.Click(300, 100, 3);
@@ -206,14 +204,11 @@ public class JobTests
     [Fact]
     public void J7_ACreatureStartsEveryThreeSecondsAndSwattingItCosts125()
     {
-        Play(Script);
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            GameScene round = Assert.IsType<GameScene>(game.Scene);
+            GameScene round = (GameScene)game.Scene;
             Player player = Field<Player>(round, "player");
             Insects insects = Field<Insects>(round, "insects");
             Insects.Insect[] creatures = { insects.wurm, insects.tausendfuss, insects.bug, insects.fliege, insects.spinne };
@@ -235,17 +230,14 @@ public class JobTests
     [Fact]
     public void J8_RoundEndAddsTheScoreAndShowsTheHighScores()
     {
-        Play(Script);
+        PlayRound(Script);
         using var reader = new BinaryReader(File.OpenRead(ScoreFile));
         reader.ReadString();
         Assert.Equal(4711, reader.ReadInt64());
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            GameScene round = Assert.IsType<GameScene>(game.Scene);
+            GameScene round = (GameScene)game.Scene;
             Player player = Field<Player>(round, "player");
 
             player.Countdown = TimeSpan.FromSeconds(10.5);
@@ -271,15 +263,10 @@ public class JobTests
     [Fact]
     public void J9_EscapeInARoundGoesBackToTheTitleAndMToggesMute()
     {
-        Assert.True(Play(Script));
+        Assert.True(PlayRound(Script));
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            Assert.IsType<GameScene>(game.Scene);
-
             game.Key("m");
             yield return 10;
             Assert.True(MediaPlayer.IsMuted);

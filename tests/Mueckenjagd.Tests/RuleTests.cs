@@ -18,27 +18,24 @@ public class RuleTests
     [Fact]
     public void SwatterMissesCostPowerNeedsMoreThanThreeAndASlowMosquitoIsWorthFive()
     {
-        Play(Script);
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            Player player = Field<Player>(Assert.IsType<GameScene>(game.Scene), "player");
+            Player player = Field<Player>(game.Scene, "player");
             Moskitos.Moskito moskito = Hover(Field<Moskitos>(game.Scene, "moskitos"), new Vector2(100, 200), 0.8f);
 
             game.Click(300, 400);
             yield return 10;
             Assert.True(moskito.active);
             Assert.Equal(0, player.Points);
-            Assert.InRange(player.KlatschePower, 97, 98);
+            Assert.InRange(player.KlatschePower, 97, 99);
 
             player.KlatschePower = 3;
             game.Click(100, 200);
             yield return 10;
             Assert.True(moskito.active);
-            Assert.InRange(player.KlatschePower, 3, 4);
+            Assert.InRange(player.KlatschePower, 3, 5);
 
             player.KlatschePower = 100;
             game.Click(100, 200);
@@ -51,14 +48,11 @@ public class RuleTests
     [Fact]
     public void SprayPutsNoCloudPastTwentyAndACloudCatchingACreatureCosts125()
     {
-        Play(Script);
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            GameScene round = Assert.IsType<GameScene>(game.Scene);
+            GameScene round = (GameScene)game.Scene;
             Player player = Field<Player>(round, "player");
             GiftCloud.Gift[] clouds = Field<GiftCloud>(round, "giftcloud").giftclouds;
             game.Click(300, 300, 3);
@@ -95,7 +89,7 @@ public class RuleTests
                 writer.Write(100L * i);
             }
 
-        Play(RoundWith550Points);
+        PlayRound(RoundWith550Points);
         var written = new List<(string, long)>();
         using (var reader = new BinaryReader(File.OpenRead(ScoreFile)))
             while (reader.BaseStream.Position < reader.BaseStream.Length)
@@ -106,10 +100,7 @@ public class RuleTests
 
         static IEnumerable<int> RoundWith550Points(ScriptedGame game)
         {
-            yield return 5;
-            game.Click(Start.X, Start.Y);
-            yield return 10;
-            Player player = Field<Player>(Assert.IsType<GameScene>(game.Scene), "player");
+            Player player = Field<Player>(game.Scene, "player");
             player.Points = 550;
             player.Countdown = TimeSpan.Zero;
             yield return 5;

@@ -27,8 +27,8 @@ public class ScriptedGame : Game1
 
     private IEnumerator<int> script;
     private TaskCompletionSource<bool> result;
+    private readonly List<string> releases = new();
     private int wait, releaseIn;
-    private string release;
 
     /// <summary>Plays the script; false when the game quit before the script's end.</summary>
     public static bool Play(Func<ScriptedGame, IEnumerable<int>> script)
@@ -43,10 +43,10 @@ public class ScriptedGame : Game1
     protected override void Draw(GameTime gameTime)
     {
         base.Draw(gameTime);
-        if (release != null && --releaseIn == 0)
+        if (releases.Count > 0 && --releaseIn == 0)
         {
-            Xte(release);
-            release = null;
+            Xte(releases.ToArray());
+            releases.Clear();
         }
         if (result == null && scripts.TryTake(out var next))
         {
@@ -106,7 +106,7 @@ public class ScriptedGame : Game1
 
     private void Release(string command)
     {
-        release = command;
+        releases.Add(command);
         releaseIn = 3;
     }
 

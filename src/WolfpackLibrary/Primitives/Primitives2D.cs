@@ -12,7 +12,7 @@ public static class Primitives2D
     /// </summary>
     public static void DrawLine(SpriteBatch spriteBatch, Vector2 from, Vector2 to, Color color)
     {
-        if (pixel == null || pixel.IsDisposed)
+        if (pixel == null)
         {
             pixel = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
             pixel.SetData(new[] { Color.White });
