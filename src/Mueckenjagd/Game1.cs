@@ -43,7 +43,7 @@ public class Game1 : Core
             }
             else
             {
-                using var fs = File.Open(filename, FileMode.Open);
+                using var fs = File.OpenRead(filename);
                 using var br = new BinaryReader(fs, Encoding.UTF8, false);
                 for (int i = 0; i < 10; i++)
                     ScoreList.Add(new HighScore

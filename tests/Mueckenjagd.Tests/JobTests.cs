@@ -33,10 +33,10 @@ public class JobTests
 
     internal static bool Visible(TitleScene title, string panel) => Field<Panel>(title, panel).IsVisible;
 
-    /// <summary>Plays the script in a round, begun with the title screen's Start.</summary>
-    internal static bool PlayRound(Func<ScriptedGame, IEnumerable<int>> script)
+    /// <summary>Plays the script to its end in a round, begun with the title screen's Start.</summary>
+    internal static void PlayRound(Func<ScriptedGame, IEnumerable<int>> script)
     {
-        return Play(game => StartRound(game).Concat(script(game)));
+        Assert.True(Play(game => StartRound(game).Concat(script(game))));
 
         static IEnumerable<int> StartRound(ScriptedGame game)
         {
@@ -67,7 +67,7 @@ public class JobTests
     [Fact]
     public void J1_StartShowsTheTitleScreen()
     {
-        Play(Script);
+        Assert.True(Play(Script));
 
         static IEnumerable<int> Script(ScriptedGame game)
         {
@@ -106,15 +106,15 @@ public class JobTests
                 writer.Write(100L * i);
             }
 
-        Assert.True(Play(Script));
+        Assert.True(Play(game => ReadAtStart().Concat(OpenAndExit(game, Highscore, "scoreScreenPanel", HighscoreSong))));
+        // A score.dat that can be read but not written (read-only, or here held open by another reader) is read all the same
+        using (File.OpenRead(ScoreFile))
+            Assert.True(Play(game => ReadAtStart()));
 
-        static IEnumerable<int> Script(ScriptedGame game)
+        static IEnumerable<int> ReadAtStart()
         {
             yield return 5;
             Assert.Equal(Enumerable.Range(0, 10).Select(i => ("Spieler " + i, 100L * i)), Game1.ScoreList.Select(h => (h.Name, h.Score)));
-
-            foreach (int frames in OpenAndExit(game, Highscore, "scoreScreenPanel", HighscoreSong))
-                yield return frames;
         }
     }
 
@@ -153,8 +153,17 @@ public class JobTests
             Assert.Contains(Field<BloodParticle>(round, "bloodParticle").blood, blood => blood.active);
             Assert.Contains(Field<Points>(round, "points").points, point => point.active && point.value == 25);
 
-            yield return 90;
-            Assert.Contains(Field<Moskitos>(round, "moskitos").moskitos, hatched => hatched.active);
+            // A mosquito hatches through its four start frames of 200 ms, also in the slot of a killed one
+            Moskitos.Moskito[] free = Field<Moskitos>(round, "moskitos").moskitos.Where(slot => !slot.active).ToArray();
+            foreach (Moskitos.Moskito slot in free)
+                slot.currentFrame = 3;
+            while (!free.Any(slot => slot.active))
+                yield return 0;
+            Moskitos.Moskito hatching = free.First(slot => slot.active);
+            TimeSpan hatched = player.Countdown;
+            while (hatching.birth)
+                yield return 0;
+            Assert.InRange(hatched - player.Countdown, TimeSpan.FromMilliseconds(600), TimeSpan.FromSeconds(1));
         }
     }
 
@@ -198,6 +207,14 @@ public class JobTests
             yield return 60;
             Assert.True(Killed(moskito));
             Assert.Equal(25, player.Points);
+
+            // Swatted in the frame it meets a cloud, a mosquito scores once
+            game.Click(300, 100, 3);
+            yield return 10;
+            Hover(Field<Moskitos>(round, "moskitos"), cloud.position, 2.5f);
+            game.Click((int)cloud.position.X, (int)cloud.position.Y);
+            yield return 10;
+            Assert.Equal(50, player.Points);
         }
     }
 
@@ -263,7 +280,7 @@ public class JobTests
     [Fact]
     public void J9_EscapeInARoundGoesBackToTheTitleAndMToggesMute()
     {
-        Assert.True(PlayRound(Script));
+        PlayRound(Script);
 
         static IEnumerable<int> Script(ScriptedGame game)
         {

@@ -76,6 +76,14 @@ public class RuleTests
             Assert.False(wurm.active);
             Assert.Equal(-125, player.Points);
             Assert.Equal(100, player.KlatschePower);
+
+            // Swatted in the frame it meets a cloud, a creature costs 125 once
+            game.Click(300, 300, 3);
+            yield return 10;
+            wurm.active = true;
+            game.Click((int)wurm.position.X, (int)wurm.position.Y);
+            yield return 10;
+            Assert.Equal(-250, player.Points);
         }
     }
 
@@ -96,7 +104,7 @@ public class RuleTests
                 written.Add((reader.ReadString(), reader.ReadInt64()));
         Assert.Equal(new long[] { 1000, 900, 800, 700, 600, 550, 500, 400, 300, 200 }, written.Select(score => score.Item2));
 
-        Play(ReadBack);
+        Assert.True(Play(ReadBack));
 
         static IEnumerable<int> RoundWith550Points(ScriptedGame game)
         {
@@ -117,9 +125,9 @@ public class RuleTests
     [Fact]
     public void MissingOrBrokenScoreDatGivesTenEmptyEntries()
     {
-        Play(TenEmpty);
+        Assert.True(Play(TenEmpty));
         File.WriteAllBytes(ScoreFile, new byte[] { 200 });
-        Play(TenEmpty);
+        Assert.True(Play(TenEmpty));
 
         static IEnumerable<int> TenEmpty(ScriptedGame game)
         {

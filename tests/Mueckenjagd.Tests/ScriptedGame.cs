@@ -48,7 +48,8 @@ public class ScriptedGame : Game1
             Xte(releases.ToArray());
             releases.Clear();
         }
-        if (result == null && scripts.TryTake(out var next))
+        // A new script starts once the keys and buttons of the last one are released: a fresh start reads a held key as just pressed
+        if (result == null && releases.Count == 0 && scripts.TryTake(out var next))
         {
             (script, result) = (next.Item1(this).GetEnumerator(), next.Item2);
             Initialize();

@@ -125,7 +125,7 @@ public class Insects
                 }
             }
 
-            if (giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (wurm.active && giftCloud.CheckGiftCloudWithInsect(circleF))
             {
                 wurm.active = false;
                 player.Points -= 125;
@@ -172,7 +172,7 @@ public class Insects
                 }
             }
 
-            if (giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (tausendfuss.active && giftCloud.CheckGiftCloudWithInsect(circleF))
             {
                 tausendfuss.active = false;
                 player.Points -= 125;
@@ -219,7 +219,7 @@ public class Insects
                 }
             }
 
-            if (giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (bug.active && giftCloud.CheckGiftCloudWithInsect(circleF))
             {
                 bug.active = false;
                 player.Points -= 125;
@@ -320,7 +320,7 @@ public class Insects
                 }
             }
 
-            if (giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (fliege.active && giftCloud.CheckGiftCloudWithInsect(circleF))
             {
                 fliege.active = false;
                 player.Points -= 125;
@@ -392,7 +392,7 @@ public class Insects
                 }
             }
 
-            if (giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (spinne.active && giftCloud.CheckGiftCloudWithInsect(circleF))
             {
                 spinne.active = false;
                 player.Points -= 125;

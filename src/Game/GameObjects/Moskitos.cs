@@ -85,7 +85,7 @@ public class Moskitos
                             this.moskitos[i].position.Y -= 5;
 
                             this.moskitos[i].destination = NewDestination();
-                            this.moskitos[i].speedBase = rnd.Next(10, maxMoskitos) * .1f;
+                            this.moskitos[i].speedBase = rnd.Next(10, 31) * .1f;
                             if (this.moskitos[i].destination.X < this.moskitos[i].position.X)
                             {
                                 this.moskitos[i].direction = 0;
@@ -120,7 +120,7 @@ public class Moskitos
                         }
                     }
 
-                    if (giftCloud.CheckGiftCloudWithMoskito(this.moskitos[i].position))
+                    if (this.moskitos[i].active && giftCloud.CheckGiftCloudWithMoskito(this.moskitos[i].position))
                     {
                         this.moskitos[i].active = false;
                         int points_ = GetPoints(this.moskitos[i]);
@@ -217,6 +217,7 @@ public class Moskitos
                 {
                     this.moskitos[i].active = true;
                     this.moskitos[i].birth = true;
+                    this.moskitos[i].currentFrame = 0;
                     this.moskitos[i].position = new Vector2(rnd.Next(190, 466), rnd.Next(150, 311));
                     this.moskitos[i].direction = rnd.Next(0, 2);
                     Core.Audio.PlaySoundEffect(this.startSound[rnd.Next(0, 3)]);
