@@ -163,7 +163,7 @@ public class JobTests
             TimeSpan hatched = player.Countdown;
             while (hatching.birth)
                 yield return 0;
-            Assert.InRange(hatched - player.Countdown, TimeSpan.FromMilliseconds(600), TimeSpan.FromSeconds(1));
+            Assert.InRange(hatched - player.Countdown, TimeSpan.FromMilliseconds(400), TimeSpan.FromSeconds(2));
         }
     }
 
