@@ -1,7 +1,7 @@
 using Microsoft.Xna.Framework;
 using WolfpackLibrary.Graphics;
-using WolfpackLibrary;using System;
-using Microsoft.Xna.Framework.Content;
+using WolfpackLibrary;
+using System;
 
 namespace Mueckenjagd.GameObjects;
 
@@ -10,7 +10,7 @@ public class Points
     private const int maxPoint = 30;
     public Point[] points;
     private readonly TimeSpan delay = TimeSpan.FromMilliseconds(50);
-    public WolfpackLibrary.Graphics.Sprite[] numberSprite = new WolfpackLibrary.Graphics.Sprite[11];
+    public Sprite[] numberSprite = new Sprite[11];
 
     public Points()
     {
