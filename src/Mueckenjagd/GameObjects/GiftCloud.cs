@@ -84,17 +84,17 @@ public class GiftCloud
         {
             if (giftclouds[i].active)
             {
-                Circle circleF = new(
+                Circle moskitoCircle = new(
                     (int)position.X + 15,
                     (int)position.Y + 13,
                     12);
 
-                Circle circleO = new(
+                Circle cloudCircle = new(
                     (int)giftclouds[i].position.X + 15,
                     (int)giftclouds[i].position.Y + 15,
                     15);
 
-                if (circleF.Intersects(circleO))
+                if (moskitoCircle.Intersects(cloudCircle))
                 {
                     return true;
                 }
@@ -112,12 +112,12 @@ public class GiftCloud
         {
             if (giftclouds[i].active)
             {
-                Circle circleF = new(
+                Circle cloudCircle = new(
                     (int)giftclouds[i].position.X + 15,
                     (int)giftclouds[i].position.Y + 15,
                     15);
 
-                if (checkCircle.Intersects(circleF))
+                if (checkCircle.Intersects(cloudCircle))
                 {
                     return true;
                 }

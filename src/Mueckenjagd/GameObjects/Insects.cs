@@ -108,10 +108,10 @@ public class Insects
                 }
             }
 
-            Circle circleF = new((int)wurm.position.X + 10, (int)wurm.position.Y + 12, 10);
+            Circle insectCircle = new((int)wurm.position.X + 10, (int)wurm.position.Y + 12, 10);
             if (checkHit)
             {
-                if (circleF.Intersects(cursorCheck))
+                if (insectCircle.Intersects(cursorCheck))
                 {
                     wurm.active = false;
                     player.Points -= 125;
@@ -125,7 +125,7 @@ public class Insects
                 }
             }
 
-            if (wurm.active && giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (wurm.active && giftCloud.CheckGiftCloudWithInsect(insectCircle))
             {
                 wurm.active = false;
                 player.Points -= 125;
@@ -155,10 +155,10 @@ public class Insects
                 }
             }
 
-            Circle circleF = new((int)tausendfuss.position.X + 10, (int)tausendfuss.position.Y + 9, 10);
+            Circle insectCircle = new((int)tausendfuss.position.X + 10, (int)tausendfuss.position.Y + 9, 10);
             if (checkHit)
             {
-                if (circleF.Intersects(cursorCheck))
+                if (insectCircle.Intersects(cursorCheck))
                 {
                     tausendfuss.active = false;
                     player.Points -= 125;
@@ -172,7 +172,7 @@ public class Insects
                 }
             }
 
-            if (tausendfuss.active && giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (tausendfuss.active && giftCloud.CheckGiftCloudWithInsect(insectCircle))
             {
                 tausendfuss.active = false;
                 player.Points -= 125;
@@ -202,10 +202,10 @@ public class Insects
                 }
             }
 
-            Circle circleF = new((int)bug.position.X + 15, (int)bug.position.Y + 15, 10);
+            Circle insectCircle = new((int)bug.position.X + 15, (int)bug.position.Y + 15, 10);
             if (checkHit)
             {
-                if (circleF.Intersects(cursorCheck))
+                if (insectCircle.Intersects(cursorCheck))
                 {
                     bug.active = false;
                     player.Points -= 125;
@@ -219,7 +219,7 @@ public class Insects
                 }
             }
 
-            if (bug.active && giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (bug.active && giftCloud.CheckGiftCloudWithInsect(insectCircle))
             {
                 bug.active = false;
                 player.Points -= 125;
@@ -303,10 +303,10 @@ public class Insects
                 #endregion Anfliegen
             }
 
-            Circle circleF = new((int)fliege.position.X + 15, (int)fliege.position.Y + 15, 10);
+            Circle insectCircle = new((int)fliege.position.X + 15, (int)fliege.position.Y + 15, 10);
             if (checkHit)
             {
-                if (circleF.Intersects(cursorCheck))
+                if (insectCircle.Intersects(cursorCheck))
                 {
                     fliege.active = false;
                     player.Points -= 125;
@@ -320,7 +320,7 @@ public class Insects
                 }
             }
 
-            if (fliege.active && giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (fliege.active && giftCloud.CheckGiftCloudWithInsect(insectCircle))
             {
                 fliege.active = false;
                 player.Points -= 125;
@@ -375,10 +375,10 @@ public class Insects
                 #endregion Hochziehen
             }
 
-            Circle circleF = new((int)spinne.position.X + 15, (int)spinne.position.Y + 15, 10);
+            Circle insectCircle = new((int)spinne.position.X + 15, (int)spinne.position.Y + 15, 10);
             if (checkHit)
             {
-                if (circleF.Intersects(cursorCheck))
+                if (insectCircle.Intersects(cursorCheck))
                 {
                     spinne.active = false;
                     player.Points -= 125;
@@ -392,7 +392,7 @@ public class Insects
                 }
             }
 
-            if (spinne.active && giftCloud.CheckGiftCloudWithInsect(circleF))
+            if (spinne.active && giftCloud.CheckGiftCloudWithInsect(insectCircle))
             {
                 spinne.active = false;
                 player.Points -= 125;

@@ -104,12 +104,12 @@ public class Moskitos
                 {
                     if (checkHit)
                     {
-                        Circle circleF = new(
+                        Circle moskitoCircle = new(
                         (int)moskitos[i].position.X + 15,
                         (int)moskitos[i].position.Y + 13,
                         12);
 
-                        if (circleF.Intersects(cursorCheck))
+                        if (moskitoCircle.Intersects(cursorCheck))
                         {
                             this.moskitos[i].active = false;
                             int points_ = GetPoints(this.moskitos[i]);
