@@ -29,7 +29,7 @@ public class GameScene : Scene
     
     #region Sprites
     private Player player;
-    private SpriteFont _fontCSMS20_25;
+    private SpriteFont _fontCSMS20_25bold;
     private Sprite backGround;
     private Sprite backGround2;
     private Sprite backGround3;      
@@ -75,7 +75,7 @@ public class GameScene : Scene
 
     public override void LoadContent()
     {
-        _fontCSMS20_25 = Core.Content.Load<SpriteFont>("fonts/ComicSansMS20-25bold");
+        _fontCSMS20_25bold = Core.Content.Load<SpriteFont>("fonts/ComicSansMS20-25bold");
 
         TextureAtlas atlas = TextureAtlas.FromFile(Content, "images/Mueckenjagd_Atlas.xml");
 
@@ -429,7 +429,7 @@ public class GameScene : Scene
 
         // Draw Points
 
-        Core.SpriteBatch.DrawString(_fontCSMS20_25, player.displayPoints, pointsOffset, Color.White);
+        Core.SpriteBatch.DrawString(_fontCSMS20_25bold, player.displayPoints, pointsOffset, Color.White);
 
         // Draw Countdown
         int m = player.Countdown.Minutes;
@@ -443,7 +443,7 @@ public class GameScene : Scene
             countDowncolor = Color.Red;
         }
 
-        Core.SpriteBatch.DrawString(_fontCSMS20_25, countdown, countDownOffset, countDowncolor);
+        Core.SpriteBatch.DrawString(_fontCSMS20_25bold, countdown, countDownOffset, countDowncolor);
 
         // Zeichne Cursors
 

@@ -21,7 +21,7 @@ namespace Mueckenjagd.Scenes
     {
         private SpriteFont _fontCSMS9_75;
         private SpriteFont _fontCSMS9italic;
-        private SpriteFont _fontCSMS20_25;
+        private SpriteFont _fontCSMS20_25bold;
         private SpriteFont _fontCSMS14_25bold;
         private bool scoreListVisible;
         private Song _themeSong;
@@ -90,7 +90,7 @@ namespace Mueckenjagd.Scenes
 
             _fontCSMS9_75    = Core.Content.Load<SpriteFont>("fonts/ComicSansMS9-75");
             _fontCSMS9italic  = Core.Content.Load<SpriteFont>("fonts/ComicSansMS9italic");
-            _fontCSMS20_25    = Core.Content.Load<SpriteFont>("fonts/ComicSansMS20-25bold");
+            _fontCSMS20_25bold    = Core.Content.Load<SpriteFont>("fonts/ComicSansMS20-25bold");
             _fontCSMS14_25bold   = Core.Content.Load<SpriteFont>("fonts/ComicSansMS14-25bold");
 
             TextureAtlas atlas = TextureAtlas.FromFile(Content, "images/Mueckenjagd_Atlas.xml");
@@ -450,7 +450,7 @@ namespace Mueckenjagd.Scenes
             }
             if (scoreScreenPanel.IsVisible == true)
             {
-                Core.SpriteBatch.DrawString(_fontCSMS20_25, "High Scores", new Vector2(60, 80), Color.LightYellow);
+                Core.SpriteBatch.DrawString(_fontCSMS20_25bold, "High Scores", new Vector2(60, 80), Color.LightYellow);
                 int newLine = 0;
                 foreach (GameObjects.HighScore h in Game1.ScoreList.OrderByDescending(x => x.Score))
                 {
