@@ -194,7 +194,7 @@ public class JobTests
 
             game.Click(300, 100, 3);
             yield return 10;
-            Assert.Equal((byte)Cursor.DosenCursor, player.Cursor);
+            Assert.Equal(Cursor.DosenCursor, player.Cursor);
 
             game.Click(300, 100);
             yield return 10;

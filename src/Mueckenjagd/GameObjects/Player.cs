@@ -6,14 +6,14 @@ public class Player
     public int Points;
     public string displayPoints;
     public TimeSpan Countdown;
-    public byte Cursor;
+    public Cursor Cursor;
     public float KlatschePower, DosePower;
 
     public Player()
     {
         Points = 0;
         Countdown = new(0, 3, 0);
-        Cursor = 1;
+        Cursor = Cursor.KlatschenCursor;
         KlatschePower = 100;
         DosePower = 100;
     }

@@ -331,13 +331,13 @@ public class GameScene : Scene
         if (Core.Input.Mouse
                     .WasButtonJustPressed(MouseButton.Right))
         {
-            if (player.Cursor == (int)Cursor.DosenCursor)
+            if (player.Cursor == Cursor.DosenCursor)
             {
-                player.Cursor = (int)Cursor.KlatschenCursor;
+                player.Cursor = Cursor.KlatschenCursor;
             }
             else
             {
-                player.Cursor = (int)Cursor.DosenCursor;
+                player.Cursor = Cursor.DosenCursor;
             }
 
             Core.Audio.PlaySoundEffect(wechselSound);
@@ -348,7 +348,7 @@ public class GameScene : Scene
         if (Core.Input.Mouse
                     .WasButtonJustPressed(MouseButton.Left))
         {
-            if (player.Cursor == (int)Cursor.KlatschenCursor)
+            if (player.Cursor == Cursor.KlatschenCursor)
             {
                 if (player.KlatschePower > 3)
                 {
@@ -363,7 +363,7 @@ public class GameScene : Scene
                 }
             }
 
-            if (player.Cursor == (int)Cursor.DosenCursor)
+            if (player.Cursor == Cursor.DosenCursor)
             {
                 // Prüfe ob neue giftcolud gesetzt werden kann
                 if (player.DosePower > 3 && giftcloud.SetNewGiftCloud(cursorPos))
@@ -447,7 +447,7 @@ public class GameScene : Scene
 
         // Zeichne Cursors
 
-        if (player.Cursor == (int)Cursor.KlatschenCursor)
+        if (player.Cursor == Cursor.KlatschenCursor)
         {
             klatsche.Draw(Core.SpriteBatch, cursorPos);
             Primitives2D.DrawLine(Core.SpriteBatch, new Vector2(cursorPos.X, cursorPos.Y + klatsche.Height + 5), new Vector2(cursorPos.X + klatsche.Width, cursorPos.Y + klatsche.Height + 5), Color.Red);
