@@ -1,7 +1,3 @@
-#region Using Statements
-
-#endregion
-
 namespace Mueckenjagd
 {
     internal class Program
@@ -11,7 +7,7 @@ namespace Mueckenjagd
         /// </summary>
         static void Main(string[] args)
         {
-            using (var game = new Mueckenjagd.Game1())
+            using (var game = new Game1())
                 game.Run();
         }
     }

@@ -25,7 +25,7 @@ public class GameScene : Scene
     private readonly Random rnd = new Random();
     private Vector2 pointsOffset = new Vector2(550, 5);
     private Vector2 countDownOffset = new Vector2(20,5);
-    private Vector2 backGround3Pos = new Vector2(441, 000);
+    private Vector2 backGround3Pos = new Vector2(441, 0);
     
     #region Sprites
     private Player player;
@@ -365,7 +365,7 @@ public class GameScene : Scene
 
             if (player.Cursor == Cursor.DosenCursor)
             {
-                // Prüfe ob neue giftcolud gesetzt werden kann
+                // Prüfe ob neue giftcloud gesetzt werden kann
                 if (player.DosePower > 3 && giftcloud.SetNewGiftCloud(cursorPos))
                 {
                     Core.Audio.PlaySoundEffect(doseSound[rnd.Next(0,3)]);

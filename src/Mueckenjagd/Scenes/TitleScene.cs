@@ -11,7 +11,6 @@ using Gum.DataTypes;
 using Gum.Managers;
 using Gum.Forms.Controls;
 using Gum.Wireframe;
-using GumGraphicalUiElement = Gum.Wireframe.GraphicalUiElement;
 using DefaultVisuals = Gum.Forms.DefaultVisuals;
 using MonoGameGum;
 
@@ -114,7 +113,7 @@ namespace Mueckenjagd.Scenes
 
         private void InitializeUI()
         {
-            MonoGameGum.GumService.Default.Root.Children.Clear();
+            GumService.Default.Root.Children.Clear();
             CreateTitlePanel();
             CreateScorePanel();
             CreateInfoPanel();
@@ -407,7 +406,7 @@ namespace Mueckenjagd.Scenes
         {
             cursorPos = new Vector2(Core.Input.Mouse.X, Core.Input.Mouse.Y);
 
-            MonoGameGum.GumService.Default.Update(gameTime);
+            GumService.Default.Update(gameTime);
         }
 
         public override void Draw(GameTime gameTime)
@@ -425,7 +424,7 @@ namespace Mueckenjagd.Scenes
 
             Core.SpriteBatch.End();
 
-            MonoGameGum.GumService.Default.Draw();
+            GumService.Default.Draw();
 
             Core.SpriteBatch.Begin(SpriteSortMode.Deferred, null, SamplerState.PointClamp, null, null, null, null);
 
